@@ -132,7 +132,7 @@ namespace SteamConverter.Source.Windows
             this.combo_lang.FormattingEnabled = true;
             this.combo_lang.Items.AddRange(new object[] {
             "brazilian",
-            "bulgarian\t",
+            "bulgarian",
             "czech",
             "danish",
             "dutch",
