@@ -349,6 +349,12 @@ namespace SteamConverter.Source.Windows
 
         private void brametorcomToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
+            if (Common.Platform.IsUnix())
+            {
+                // Mono's shell execute takes the address for a file name; xdg-open hands it to the browser
+                System.Diagnostics.Process.Start("xdg-open", "http://converter-site.example/");
+                return;
+            }
             System.Diagnostics.Process.Start("http://converter-site.example/");
         }
     }
