@@ -64,11 +64,11 @@ namespace Polibsharp
                         string str1 = trim.Substring(num + 4);
                         if (str1.EndsWith("\","))
                         {
-                            str1 = str1.Substring(0, str1.IndexOf("\","));
+                            str1 = str1.Substring(0, str1.LastIndexOf("\","));
                         }
                         else if (str1.EndsWith("\""))
                         {
-                            str1 = str1.Substring(0, str1.IndexOf('"'));
+                            str1 = str1.Substring(0, str1.LastIndexOf('"'));
                         }
                         str1 = str1.Replace("\\n", "\n").Replace("\\\"", "\"");
                         this.records.Add(str, str1);
