@@ -349,13 +349,15 @@ namespace SteamConverter.Source.Windows
 
         private void brametorcomToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-            if (Common.Platform.IsUnix())
+            try
             {
-                // Mono's shell execute takes the address for a file name; xdg-open hands it to the browser
-                System.Diagnostics.Process.Start("xdg-open", "http://converter-site.example/");
-                return;
+                System.Diagnostics.Process.Start("http://converter-site.example/");
             }
-            System.Diagnostics.Process.Start("http://converter-site.example/");
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // some Mono releases on Linux take the address for a file name; xdg-open hands it to the browser
+                System.Diagnostics.Process.Start("xdg-open", "http://converter-site.example/");
+            }
         }
     }
 }
