@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Polibsharp;
@@ -56,22 +55,26 @@ namespace SteamConverter.Tests
             po.Transform3();
             po.Transform5();
             Assert.Equal(new string[] { null, "Token_One" }, po.m_lookup.Select(item => item["msgid"]));
+            po.Transform6();
+            Assert.False(po.m_lookup[0].ContainsKey("msgctxt"));
+            Assert.Equal("Token_One", po.m_lookup[1]["msgctxt"]);
 
             po = new poFile();
             po.ReadPoFile(Files.Write("in.po", Po));
             po.Transform1();
             Assert.Equal(new[] { "", "Першы", "" }, po.m_lookup.Select(item => item["msgid"]));
             Assert.Equal("Two", po.m_lookup[2]["reference"]);
+            po.Transform7();
+            Assert.False(po.m_lookup[0].ContainsKey("msgctxt"));
+            Assert.Equal("Two", po.m_lookup[2]["msgctxt"]);
             po.Transform4();
             Assert.Equal("", po.m_lookup[2]["msgstr"]);
             po.Transform2();
             Assert.Equal(new[] { null, "First line\nsay \"hi\"", "Two" }, po.m_lookup.Select(item => item["msgid"]));
             Assert.Equal("Першы", po.m_lookup[1]["msgstr"]);
 
-            po.Transform6();
             po.SwapKeys("msgid", "msgstr");
-            po.Transform7();
-            Assert.Equal("Two", po.m_lookup[2]["msgctxt"]);
+            Assert.Equal("Першы", po.m_lookup[1]["msgid"]);
             Assert.Equal("Two", po.m_lookup[2]["msgstr"]);
         }
 
