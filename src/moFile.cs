@@ -21,7 +21,7 @@ namespace Polibsharp
             BinaryReader binaryReader = null;
             try
             {
-                binaryReader = new BinaryReader(File.Open(filename, FileMode.Open));
+                binaryReader = new BinaryReader(File.OpenRead(filename));
             }
             catch (Exception)
             {
@@ -149,12 +149,12 @@ namespace Polibsharp
                 string msgid = m_lookup["msgid"];
                 if (msgid != null)
                 {
-                    replace = msgid.Replace("\\t", "\t").Replace("\\\"", "\"");
+                    replace = msgid.Replace("\\\\", "<<>>SPT<<>>").Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
                 }
                 string msgstr = m_lookup["msgstr"];
                 if (msgstr != null)
                 {
-                    str = msgstr.Replace("\\t", "\t").Replace("\\\"", "\"");
+                    str = msgstr.Replace("\\\\", "<<>>SPT<<>>").Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
                 }
                 this.m_lookup.Add(replace, str);
             }
@@ -173,24 +173,26 @@ namespace Polibsharp
                 binaryWriter.Write(0);
                 binaryWriter.Write(28 + this.m_lookup.Count * 16);
                 uint num = (uint)(28 + this.m_lookup.Count * 16);
-                foreach (System.Collections.Generic.KeyValuePair<string, string> m_lookup in this.m_lookup)
+                // with no hash table, readers find the originals by binary search, so they are written sorted
+                List<KeyValuePair<string, string>> sorted = this.m_lookup.OrderBy(item => item.Key, StringComparer.Ordinal).ToList();
+                foreach (System.Collections.Generic.KeyValuePair<string, string> m_lookup in sorted)
                 {
                     binaryWriter.Write((uint)Encoding.UTF8.GetBytes(m_lookup.Key).Length);
                     binaryWriter.Write(num);
                     num = num + (uint)((uint)Encoding.UTF8.GetBytes(m_lookup.Key).Length + 1);
                 }
-                foreach (System.Collections.Generic.KeyValuePair<string, string> keyValuePair in this.m_lookup)
+                foreach (System.Collections.Generic.KeyValuePair<string, string> keyValuePair in sorted)
                 {
                     binaryWriter.Write((uint)Encoding.UTF8.GetBytes(keyValuePair.Value).Length);
                     binaryWriter.Write(num);
                     num = num + (uint)((uint)Encoding.UTF8.GetBytes(keyValuePair.Value).Length + 1);
                 }
-                foreach (System.Collections.Generic.KeyValuePair<string, string> m_lookup1 in this.m_lookup)
+                foreach (System.Collections.Generic.KeyValuePair<string, string> m_lookup1 in sorted)
                 {
                     binaryWriter.Write(Encoding.UTF8.GetBytes(m_lookup1.Key));
                     binaryWriter.Write((byte)0);
                 }
-                foreach (System.Collections.Generic.KeyValuePair<string, string> keyValuePair1 in this.m_lookup)
+                foreach (System.Collections.Generic.KeyValuePair<string, string> keyValuePair1 in sorted)
                 {
                     binaryWriter.Write(Encoding.UTF8.GetBytes(keyValuePair1.Value));
                     binaryWriter.Write((byte)0);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Polibsharp;
 using Xunit;
 
@@ -10,19 +11,23 @@ namespace SteamConverter.Tests
         public void SavedMoFileReadsBack()
         {
             var mo = new moFile();
-            mo.ReadPoFile(Files.Write("in.po", PoFileTests.Po));
+            mo.ReadPoFile(Files.Write("in.po", PoFileTests.Po + "\n\nmsgid \"Path\"\nmsgstr \"C:\\\\temp\\\\new\"\n"));
+            Assert.Equal(@"C:\temp\new", mo.m_lookup["Path"]);
             string saved = Files.Write("out.mo", "");
             mo.SaveMoFile(saved);
 
+            // read while another reader holds the file open
             var again = new moFile();
-            again.ReadMoFile(saved);
+            using (File.OpenRead(saved))
+                again.ReadMoFile(saved);
             Assert.Equal(mo.m_lookup, again.m_lookup);
             Assert.Equal("Першы", again.m_lookup["First line\nsay \"hi\""]);
 
+            // the originals are saved in sorted order, as gettext looks them up
             var po = new poFile();
             po.ReadMoFile(saved);
-            Assert.Equal("Two", po.m_lookup[2]["msgid"]);
-            Assert.Equal("", po.m_lookup[2]["msgstr"]);
+            Assert.Equal(new[] { "", "First line\nsay \"hi\"", "Path", "Two" }, po.m_lookup.Select(item => item["msgid"]));
+            Assert.Equal("", po.m_lookup[3]["msgstr"]);
         }
 
         [Fact]
