@@ -25,7 +25,7 @@ namespace Polibsharp
                 string item = m_lookup["msgid"];
                 if (item != null)
                 {
-                    str = item.Replace("\\t", "\t").Replace("\\\"", "\"");
+                    str = item.Replace("\\\\", "<<>>SPT<<>>").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
                 }
                 else if (skipHeader)
                 {
@@ -34,7 +34,7 @@ namespace Polibsharp
                 string msgstr = m_lookup["msgstr"];
                 if (msgstr != null)
                 {
-                    str1 = msgstr.Replace("\\t", "\t").Replace("\\\"", "\"");
+                    str1 = msgstr.Replace("\\\\", "<<>>SPT<<>>").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
                 }
                 this.m_lookup.Add(str, str1);
             }
