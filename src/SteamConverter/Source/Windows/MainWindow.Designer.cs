@@ -339,6 +339,10 @@ namespace SteamConverter.Source.Windows
 
         private void backgroundWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                label_status.Text = e.Error.Message;
+            }
             RefreshSteam(Common.SettingsStorage.dir_steam);
         }
 
