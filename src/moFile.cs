@@ -10,7 +10,7 @@ namespace Polibsharp
     {        
         private const uint MagicNumber = 0x950412de;
         private const uint MagicReversed = 0xde120495;
-        public System.Collections.Generic.Dictionary<string, string> m_lookup = new System.Collections.Generic.Dictionary<string, string>();
+        public Dictionary<string, string> m_lookup = new Dictionary<string, string>();
 
         public virtual void ReadMoFile(string filename)
         {
@@ -44,9 +44,9 @@ namespace Polibsharp
                 Console.WriteLine("Stream bad during reading. The .mo-file seems to be invalid or has bad descriptions!");
                 return;
             }
-            if ((ulong)MagicNumber != _moFileInfo.m_magicNumber)
+            if (MagicNumber != _moFileInfo.m_magicNumber)
             {
-                if ((ulong)MagicReversed != _moFileInfo.m_magicNumber)
+                if (MagicReversed != _moFileInfo.m_magicNumber)
                 {
                     binaryReader.Close();
                     Console.WriteLine("The Magic Number does not match in all cases!");
@@ -99,13 +99,12 @@ namespace Polibsharp
                     int mTrLength = _moFileInfo.m_translationPairInformation[k].m_trLength;
                     int mOrOffset = _moFileInfo.m_translationPairInformation[k].m_orOffset;
                     int mTrOffset = _moFileInfo.m_translationPairInformation[k].m_trOffset;
-                    string str = "";
-                    string str1 = "";
+                    string original = "";
+                    string translation = "";
                     try
                     {
-                        binaryReader.BaseStream.Seek((long)mOrOffset, SeekOrigin.Begin);
-                        byte[] numArray = binaryReader.ReadBytes(mOrLength);
-                        str = Encoding.UTF8.GetString(numArray);
+                        binaryReader.BaseStream.Seek(mOrOffset, SeekOrigin.Begin);
+                        original = Encoding.UTF8.GetString(binaryReader.ReadBytes(mOrLength));
                     }
                     catch (Exception)
                     {
@@ -115,9 +114,8 @@ namespace Polibsharp
                     }
                     try
                     {
-                        binaryReader.BaseStream.Seek((long)mTrOffset, SeekOrigin.Begin);
-                        byte[] numArray1 = binaryReader.ReadBytes(mTrLength);
-                        str1 = Encoding.UTF8.GetString(numArray1);
+                        binaryReader.BaseStream.Seek(mTrOffset, SeekOrigin.Begin);
+                        translation = Encoding.UTF8.GetString(binaryReader.ReadBytes(mTrLength));
                     }
                     catch (Exception)
                     {
@@ -125,9 +123,7 @@ namespace Polibsharp
                         Console.WriteLine("Stream bad during reading. The .mo-file seems to be invalid or has bad descriptions!");
                         return;
                     }
-                    this.m_lookup[str] = str1;
-                    str = null;
-                    str1 = null;
+                    this.m_lookup[original] = translation;
                 }
                 binaryReader.Close();
             }
@@ -142,21 +138,21 @@ namespace Polibsharp
 
         public virtual void ReadPoObject(poFile pofile)
         {
-            foreach (System.Collections.Generic.Dictionary<string, string> m_lookup in pofile.m_lookup)
+            foreach (Dictionary<string, string> item in pofile.m_lookup)
             {
-                string replace = "";
-                string str = "";
-                string msgid = m_lookup["msgid"];
+                string original = "";
+                string translation = "";
+                string msgid = item["msgid"];
                 if (msgid != null)
                 {
-                    replace = msgid.Replace("\\\\", "<<>>SPT<<>>").Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
+                    original = msgid.Replace("\\\\", "<<>>SPT<<>>").Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
                 }
-                string msgstr = m_lookup["msgstr"];
+                string msgstr = item["msgstr"];
                 if (msgstr != null)
                 {
-                    str = msgstr.Replace("\\\\", "<<>>SPT<<>>").Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
+                    translation = msgstr.Replace("\\\\", "<<>>SPT<<>>").Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
                 }
-                this.m_lookup.Add(replace, str);
+                this.m_lookup.Add(original, translation);
             }
         }
 
@@ -165,36 +161,36 @@ namespace Polibsharp
             BinaryWriter binaryWriter = new BinaryWriter(File.Open(filename, FileMode.Create));
             try
             {
-                binaryWriter.Write((uint)2500072158L);
+                binaryWriter.Write(MagicNumber);
                 binaryWriter.Write(0);
                 binaryWriter.Write(this.m_lookup.Count);
                 binaryWriter.Write(28);
                 binaryWriter.Write(28 + this.m_lookup.Count * 8);
                 binaryWriter.Write(0);
                 binaryWriter.Write(28 + this.m_lookup.Count * 16);
-                uint num = (uint)(28 + this.m_lookup.Count * 16);
+                uint offset = (uint)(28 + this.m_lookup.Count * 16);
                 // with no hash table, readers find the originals by binary search, so they are written sorted
                 List<KeyValuePair<string, string>> sorted = this.m_lookup.OrderBy(item => item.Key, StringComparer.Ordinal).ToList();
-                foreach (System.Collections.Generic.KeyValuePair<string, string> m_lookup in sorted)
+                foreach (KeyValuePair<string, string> item in sorted)
                 {
-                    binaryWriter.Write((uint)Encoding.UTF8.GetBytes(m_lookup.Key).Length);
-                    binaryWriter.Write(num);
-                    num = num + (uint)((uint)Encoding.UTF8.GetBytes(m_lookup.Key).Length + 1);
+                    binaryWriter.Write((uint)Encoding.UTF8.GetBytes(item.Key).Length);
+                    binaryWriter.Write(offset);
+                    offset = offset + (uint)Encoding.UTF8.GetBytes(item.Key).Length + 1;
                 }
-                foreach (System.Collections.Generic.KeyValuePair<string, string> keyValuePair in sorted)
+                foreach (KeyValuePair<string, string> item in sorted)
                 {
-                    binaryWriter.Write((uint)Encoding.UTF8.GetBytes(keyValuePair.Value).Length);
-                    binaryWriter.Write(num);
-                    num = num + (uint)((uint)Encoding.UTF8.GetBytes(keyValuePair.Value).Length + 1);
+                    binaryWriter.Write((uint)Encoding.UTF8.GetBytes(item.Value).Length);
+                    binaryWriter.Write(offset);
+                    offset = offset + (uint)Encoding.UTF8.GetBytes(item.Value).Length + 1;
                 }
-                foreach (System.Collections.Generic.KeyValuePair<string, string> m_lookup1 in sorted)
+                foreach (KeyValuePair<string, string> item in sorted)
                 {
-                    binaryWriter.Write(Encoding.UTF8.GetBytes(m_lookup1.Key));
+                    binaryWriter.Write(Encoding.UTF8.GetBytes(item.Key));
                     binaryWriter.Write((byte)0);
                 }
-                foreach (System.Collections.Generic.KeyValuePair<string, string> keyValuePair1 in sorted)
+                foreach (KeyValuePair<string, string> item in sorted)
                 {
-                    binaryWriter.Write(Encoding.UTF8.GetBytes(keyValuePair1.Value));
+                    binaryWriter.Write(Encoding.UTF8.GetBytes(item.Value));
                     binaryWriter.Write((byte)0);
                 }
             }
@@ -227,7 +223,7 @@ namespace Polibsharp
 
             public bool m_reversed;
 
-            public List<moFile.moFileTranslationPairInformation> m_translationPairInformation;
+            public List<moFileTranslationPairInformation> m_translationPairInformation;
         }
 
         private struct moFileTranslationPairInformation
