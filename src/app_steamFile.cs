@@ -7,7 +7,7 @@ namespace Polibsharp
 {
     public class app_steamFile
     {
-        public System.Collections.Generic.Dictionary<string, string> records = new System.Collections.Generic.Dictionary<string, string>();
+        public Dictionary<string, string> records = new Dictionary<string, string>();
 
         public virtual void ReadPoFile(string filename)
         {
@@ -18,11 +18,11 @@ namespace Polibsharp
 
         public void ReadPoObject(poFile pofile, bool skipHeader = true)
         {
-            foreach (System.Collections.Generic.Dictionary<string, string> m_lookup in pofile.m_lookup)
+            foreach (Dictionary<string, string> item in pofile.m_lookup)
             {
                 string key = "";
-                string str = "";
-                string msgid = m_lookup["msgid"];
+                string value = "";
+                string msgid = item["msgid"];
                 if (msgid != null)
                 {
                     key = msgid;
@@ -31,88 +31,88 @@ namespace Polibsharp
                 {
                     continue;
                 }
-                string msgstr = m_lookup["msgstr"];
+                string msgstr = item["msgstr"];
                 if (msgstr != null)
                 {
-                    str = msgstr.Replace("\\\\", "\\");
+                    value = msgstr.Replace("\\\\", "\\");
                 }
                 if (!this.records.ContainsKey(key))
                 {
-                    this.records.Add(key, str);
+                    this.records.Add(key, value);
                 }
             }
         }
 
         public void ReadFile(string filename)
         {
-            string str = null;
-            string str1 = null;
-            int count = 0;
-            bool flag = false;
+            string key = null;
+            string value = null;
+            int lastQuotes = 0;
+            bool englishEntry = false;
             try
             {
                 for (TextReader textReader = File.OpenText(filename); ; )
                 {
-                    string trim = textReader.ReadLine();
-                    trim = (trim == null ? null : trim.Trim());
-                    if (trim == null)
+                    string line = textReader.ReadLine();
+                    line = (line == null ? null : line.Trim());
+                    if (line == null)
                     {
                         break;
                     }
-                    if (trim.Length == 0 || trim == "}" || trim.StartsWith("//"))
+                    if (line.Length == 0 || line == "}" || line.StartsWith("//"))
                     {
                         continue;
                     }
-                    trim = trim.Replace("\t", "").Replace("\\\"", "<><>");
-                    System.Collections.Generic.List<int> list = trim.AllIndexesOf("\"");
-                    if (list.Count == 2 && count % 2 == 0)
+                    line = line.Replace("\t", "").Replace("\\\"", "<><>");
+                    List<int> quotes = line.AllIndexesOf("\"");
+                    if (quotes.Count == 2 && lastQuotes % 2 == 0)
                     {
-                        str = trim.Substring(0, list[0]).Trim();
-                        str1 = trim.Substring(list[0] + 1, list[1] - list[0] - 1);
-                        if (str == "")
+                        key = line.Substring(0, quotes[0]).Trim();
+                        value = line.Substring(quotes[0] + 1, quotes[1] - quotes[0] - 1);
+                        if (key == "")
                         {
                             continue;
                         }
                     }
-                    else if (list.Count == 4)
+                    else if (quotes.Count == 4)
                     {
-                        str = trim.Substring(list[0] + 1, list[1] - list[0] - 1);
-                        str1 = trim.Substring(list[2] + 1, list[3] - list[2] - 1);
-                        if (str == "Language" || str.StartsWith("[english]"))
+                        key = line.Substring(quotes[0] + 1, quotes[1] - quotes[0] - 1);
+                        value = line.Substring(quotes[2] + 1, quotes[3] - quotes[2] - 1);
+                        if (key == "Language" || key.StartsWith("[english]"))
                         {
                             continue;
                         }
                     }
-                    else if (list.Count != 3)
+                    else if (quotes.Count != 3)
                     {
-                        if (str != null && str != "" && !flag)
+                        if (key != null && key != "" && !englishEntry)
                         {
-                            if (list.Count == 1)
+                            if (quotes.Count == 1)
                             {
-                                trim = trim.Replace("\"", "");
+                                line = line.Replace("\"", "");
                             }
-                            this.records[str] = string.Concat(this.records[str], "\n", trim);
+                            this.records[key] = string.Concat(this.records[key], "\n", line);
                         }
                         continue;
                     }
-                    else if (trim.StartsWith("\"[english]"))
+                    else if (line.StartsWith("\"[english]"))
                     {
-                        flag = true;
+                        englishEntry = true;
                         continue;
                     }
                     else
                     {
-                        str = trim.Substring(list[0] + 1, list[1] - list[0] - 1);
-                        str1 = trim.Substring(list[2] + 1);
-                        flag = false;
+                        key = line.Substring(quotes[0] + 1, quotes[1] - quotes[0] - 1);
+                        value = line.Substring(quotes[2] + 1);
+                        englishEntry = false;
                     }
-                    if (!this.records.Keys.Contains<string>(str))
+                    if (!this.records.Keys.Contains(key))
                     {
-                        this.records.Add(str, str1.Replace("<><>", "\\\""));
+                        this.records.Add(key, value.Replace("<><>", "\\\""));
                     }
-                    count = list.Count;
+                    lastQuotes = quotes.Count;
                 }
-                this.records[this.records.Last<System.Collections.Generic.KeyValuePair<string, string>>().Key] = this.records.Last<System.Collections.Generic.KeyValuePair<string, string>>().Value.Replace("\n}", "");
+                this.records[this.records.Last().Key] = this.records.Last().Value.Replace("\n}", "");
             }
             catch (Exception exception)
             {
@@ -127,14 +127,13 @@ namespace Polibsharp
                 Directory.CreateDirectory(Path.GetDirectoryName(filename));
             }
             string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(filename);
-            string str = fileNameWithoutExtension.Substring(0, fileNameWithoutExtension.LastIndexOf('_'));
-            string str1 = str;
-            if (str1 == "tenfoot")
+            string name = fileNameWithoutExtension.Substring(0, fileNameWithoutExtension.LastIndexOf('_'));
+            if (name == "tenfoot")
             {
                 this.SaveFile_Tenfoot(filename);
                 return;
             }
-            if (str1 == "steambootstrapper" || str1 == "steamclean" || str1 == "steamui_postlogon" || str1 == "steamui")
+            if (name == "steambootstrapper" || name == "steamclean" || name == "steamui_postlogon" || name == "steamui")
             {
                 this.SaveFile_Internal(filename, language, false);
                 return;
@@ -155,7 +154,7 @@ namespace Polibsharp
                 streamWriter.WriteLine(string.Concat("\"Language\"\t\"", language, "\""));
                 streamWriter.WriteLine("\"Tokens\"");
                 streamWriter.WriteLine("{");
-                foreach (System.Collections.Generic.KeyValuePair<string, string> record in this.records)
+                foreach (KeyValuePair<string, string> record in this.records)
                 {
                     streamWriter.WriteLine(string.Concat(new string[] { "\"", record.Key, "\"\t\"", record.Value, "\"" }));
                 }
@@ -180,7 +179,7 @@ namespace Polibsharp
                 StreamWriter streamWriter = new StreamWriter(filename);
                 streamWriter.WriteLine("\"tenfoot\"");
                 streamWriter.WriteLine("{");
-                foreach (System.Collections.Generic.KeyValuePair<string, string> record in this.records)
+                foreach (KeyValuePair<string, string> record in this.records)
                 {
                     streamWriter.WriteLine(string.Concat(new string[] { "\t\"", record.Key.Replace("\n", "\\n"), "\"\t\"", record.Value.Replace("\n", "\\n"), "\"" }));
                 }
