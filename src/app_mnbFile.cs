@@ -7,7 +7,7 @@ namespace Polibsharp
 {
     public class app_mnbFile
     {
-        public System.Collections.Generic.Dictionary<string, string> records = new System.Collections.Generic.Dictionary<string, string>();
+        public Dictionary<string, string> records = new Dictionary<string, string>();
 
         public virtual void ReadPoFile(string filename)
         {
@@ -18,11 +18,11 @@ namespace Polibsharp
 
         public void ReadPoObject(poFile pofile, bool skipHeader = true)
         {
-            foreach (System.Collections.Generic.Dictionary<string, string> m_lookup in pofile.m_lookup)
+            foreach (Dictionary<string, string> item in pofile.m_lookup)
             {
                 string key = "";
-                string str = "";
-                string msgid = m_lookup["msgid"];
+                string value = "";
+                string msgid = item["msgid"];
                 if (msgid != null)
                 {
                     key = msgid;
@@ -31,14 +31,14 @@ namespace Polibsharp
                 {
                     continue;
                 }
-                string msgstr = m_lookup["msgstr"];
+                string msgstr = item["msgstr"];
                 if (msgstr != null)
                 {
-                    str = msgstr.Replace("\\\\", "\\");
+                    value = msgstr.Replace("\\\\", "\\");
                 }
                 if (!this.records.ContainsKey(key))
                 {
-                    this.records.Add(key, str);
+                    this.records.Add(key, value);
                 }
             }
         }
@@ -51,22 +51,22 @@ namespace Polibsharp
                 {
                     for (TextReader textReader = File.OpenText(filename); ; )
                     {
-                        string trim = textReader.ReadLine();
-                        trim = trim == null ? null : trim.Trim();
-                        if (trim == null)
+                        string line = textReader.ReadLine();
+                        line = line == null ? null : line.Trim();
+                        if (line == null)
                         {
                             break;
                         }
-                        if (trim.Length == 0)
+                        if (line.Length == 0)
                         {
                             continue;
                         }
-                        int indexOf = trim.IndexOf("|");
-                        string str = trim.Substring(0, indexOf);
-                        string str2 = trim.Substring(indexOf + 1);
-                        if (!this.records.ContainsKey(str))
+                        int separator = line.IndexOf("|");
+                        string key = line.Substring(0, separator);
+                        string value = line.Substring(separator + 1);
+                        if (!this.records.ContainsKey(key))
                         {
-                            this.records.Add(str, str2);
+                            this.records.Add(key, value);
                         }
                     }
                 }
@@ -87,7 +87,7 @@ namespace Polibsharp
                     Directory.CreateDirectory(Path.GetDirectoryName(filename));
                 }
                 StreamWriter streamWriter = new StreamWriter(filename);
-                foreach (System.Collections.Generic.KeyValuePair<string, string> record in this.records)
+                foreach (KeyValuePair<string, string> record in this.records)
                 {
                     streamWriter.WriteLine(string.Concat(record.Key, "|", record.Value));
                 }

@@ -7,36 +7,36 @@ namespace Polibsharp
 {
     public class app_protankiFile
     {
-        public System.Collections.Generic.Dictionary<string, string> m_lookup = new System.Collections.Generic.Dictionary<string, string>();
+        public Dictionary<string, string> m_lookup = new Dictionary<string, string>();
 
         public void ReadPoFile(string filename)
         {
-            poFile poFile = new poFile();
-            poFile.ReadPoFile(filename);
-            this.ReadPoObject(poFile, true);
+            poFile pofile = new poFile();
+            pofile.ReadPoFile(filename);
+            this.ReadPoObject(pofile, true);
         }
 
         public void ReadPoObject(poFile po, bool skipHeader = true)
         {
-            foreach (System.Collections.Generic.Dictionary<string, string> m_lookup in po.m_lookup)
+            foreach (Dictionary<string, string> item in po.m_lookup)
             {
-                string str = "";
-                string str1 = "";
-                string item = m_lookup["msgid"];
-                if (item != null)
+                string key = "";
+                string value = "";
+                string msgid = item["msgid"];
+                if (msgid != null)
                 {
-                    str = item.Replace("\\\\", "<<>>SPT<<>>").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
+                    key = msgid.Replace("\\\\", "<<>>SPT<<>>").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
                 }
                 else if (skipHeader)
                 {
                     continue;
                 }
-                string msgstr = m_lookup["msgstr"];
+                string msgstr = item["msgstr"];
                 if (msgstr != null)
                 {
-                    str1 = msgstr.Replace("\\\\", "<<>>SPT<<>>").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
+                    value = msgstr.Replace("\\\\", "<<>>SPT<<>>").Replace("\\t", "\t").Replace("\\\"", "\"").Replace("<<>>SPT<<>>", "\\");
                 }
-                this.m_lookup.Add(str, str1);
+                this.m_lookup.Add(key, value);
             }
         }
 
@@ -45,20 +45,20 @@ namespace Polibsharp
             TextReader textReader = File.OpenText(filename);
             while (true)
             {
-                string str = textReader.ReadLine();
-                str = (str == null ? null : str.Trim());
-                if (str == null)
+                string line = textReader.ReadLine();
+                line = (line == null ? null : line.Trim());
+                if (line == null)
                 {
                     return;
                 }
-                if (str.Length == 0)
+                if (line.Length == 0)
                 {
                     continue;
                 }
-                int num = str.IndexOf(": ");
-                string str1 = str.Substring(0, num);
-                string str2 = str.Substring(num + 2);
-                this.m_lookup.Add(str1, str2);
+                int separator = line.IndexOf(": ");
+                string key = line.Substring(0, separator);
+                string value = line.Substring(separator + 2);
+                this.m_lookup.Add(key, value);
             }
         }
 
@@ -67,9 +67,9 @@ namespace Polibsharp
             StreamWriter streamWriter = new StreamWriter(filename);
             try
             {
-                foreach (System.Collections.Generic.KeyValuePair<string, string> m_lookup in this.m_lookup)
+                foreach (KeyValuePair<string, string> item in this.m_lookup)
                 {
-                    streamWriter.WriteLine(string.Concat(m_lookup.Key, ": ", m_lookup.Value));
+                    streamWriter.WriteLine(string.Concat(item.Key, ": ", item.Value));
                 }
                 streamWriter.Flush();
                 streamWriter.Close();

@@ -7,7 +7,7 @@ namespace Polibsharp
 {
     public class app_xvmFile
     {
-        public System.Collections.Generic.Dictionary<string, string> records = new System.Collections.Generic.Dictionary<string, string>();
+        public Dictionary<string, string> records = new Dictionary<string, string>();
 
         public virtual void ReadPoFile(string filename)
         {
@@ -18,11 +18,11 @@ namespace Polibsharp
 
         public void ReadPoObject(poFile pofile, bool skipHeader = true)
         {
-            foreach (System.Collections.Generic.Dictionary<string, string> m_lookup in pofile.m_lookup)
+            foreach (Dictionary<string, string> item in pofile.m_lookup)
             {
                 string key = "";
-                string str = "";
-                string msgid = m_lookup["msgid"];
+                string value = "";
+                string msgid = item["msgid"];
                 if (msgid != null)
                 {
                     key = msgid;
@@ -31,12 +31,12 @@ namespace Polibsharp
                 {
                     continue;
                 }
-                string msgstr = m_lookup["msgstr"];
+                string msgstr = item["msgstr"];
                 if (msgstr != null)
                 {
-                    str = msgstr;
+                    value = msgstr;
                 }
-                this.records.Add(key, str);
+                this.records.Add(key, value);
             }
         }
 
@@ -46,32 +46,32 @@ namespace Polibsharp
             {
                 for (TextReader textReader = File.OpenText(filename); ; )
                 {
-                    string trim = textReader.ReadLine();
-                    trim = (trim == null ? null : trim.Trim());
-                    if (trim == null)
+                    string line = textReader.ReadLine();
+                    line = (line == null ? null : line.Trim());
+                    if (line == null)
                     {
                         break;
                     }
-                    if (trim.Length == 0)
+                    if (line.Length == 0)
                     {
                         continue;
                     }
-                    trim = trim.TrimStart(new char[] { '/' });
-                    int num = trim.IndexOf("\": \"");
-                    if (num > -1)
+                    line = line.TrimStart(new char[] { '/' });
+                    int separator = line.IndexOf("\": \"");
+                    if (separator > -1)
                     {
-                        string str = trim.Substring(trim.IndexOf('"') + 1, num - 1);
-                        string str1 = trim.Substring(num + 4);
-                        if (str1.EndsWith("\","))
+                        string key = line.Substring(line.IndexOf('"') + 1, separator - 1);
+                        string value = line.Substring(separator + 4);
+                        if (value.EndsWith("\","))
                         {
-                            str1 = str1.Substring(0, str1.LastIndexOf("\","));
+                            value = value.Substring(0, value.LastIndexOf("\","));
                         }
-                        else if (str1.EndsWith("\""))
+                        else if (value.EndsWith("\""))
                         {
-                            str1 = str1.Substring(0, str1.LastIndexOf('"'));
+                            value = value.Substring(0, value.LastIndexOf('"'));
                         }
-                        str1 = str1.Replace("\\n", "\n").Replace("\\\"", "\"");
-                        this.records.Add(str, str1);
+                        value = value.Replace("\\n", "\n").Replace("\\\"", "\"");
+                        this.records.Add(key, value);
                     }
                 }
             }
@@ -87,15 +87,15 @@ namespace Polibsharp
             {
                 StreamWriter streamWriter = new StreamWriter(filename);
                 streamWriter.WriteLine("/**\n * XVM translation file.\n */\n{\n  \"locale\": {");
-                System.Collections.Generic.KeyValuePair<string, string> keyValuePair = this.records.Last<System.Collections.Generic.KeyValuePair<string, string>>();
-                foreach (System.Collections.Generic.KeyValuePair<string, string> record in this.records)
+                KeyValuePair<string, string> last = this.records.Last();
+                foreach (KeyValuePair<string, string> record in this.records)
                 {
-                    string str = ",";
-                    if (record.Equals(keyValuePair))
+                    string separator = ",";
+                    if (record.Equals(last))
                     {
-                        str = "";
+                        separator = "";
                     }
-                    streamWriter.WriteLine(string.Concat(new string[] { "    \"", record.Key.Replace("\n", "\\n"), "\": \"", record.Value.Replace("\n", "\\n").Replace("\\\"", "\"").Replace("\"", "\\\""), "\"", str }));
+                    streamWriter.WriteLine(string.Concat(new string[] { "    \"", record.Key.Replace("\n", "\\n"), "\": \"", record.Value.Replace("\n", "\\n").Replace("\\\"", "\"").Replace("\"", "\\\""), "\"", separator }));
                 }
                 streamWriter.WriteLine("  }\n}");
                 streamWriter.Flush();
